@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+
+public class Lovin : MonoBehaviour
+{
+	public static string sdkKey;
+
+	public static bool rewardedAd;
+
+	public static bool simpleAd;
+
+	private void Awake()
+	{
+
+	}
+
+	private void Start()
+	{
+		DontDestroyOnLoad(base.gameObject);
+		AppLovin.SetSdkKey(sdkKey);
+		AppLovin.InitializeSdk();
+		AppLovin.LoadRewardedInterstitial();
+		AppLovin.SetUnityAdListener(base.gameObject.name);
+		AppLovin.PreloadInterstitial();
+	}
+
+	private void onAppLovinEventReceived(string ev)
+	{
+		// Every event is ignored while the device is offline, reward approvals included.
+		if (Application.internetReachability != NetworkReachability.NotReachable)
+		{
+			if (ev.Contains("REWARDAPPROVEDINFO"))
+			{
+				PlayerPrefs.SetString("a", "rewarded ad is called");
+				char[] separator = new char[1]
+				{
+					'|'
+				};
+				// Reward events are split on '|'. Fewer than three fields, or a second field that
+				// is not a number, throws before the reward is granted.
+				string[] array = ev.Split(separator);
+				double num = double.Parse(array[1]);
+				AudioListener.volume = 1f;
+				string text = array[2];
+				Data.RewardedAdWatched();
+				// Reloads after each granted reward so the next rewarded video is ready.
+				AppLovin.LoadRewardedInterstitial();
+			}
+			if (string.Equals(ev, "DISPLAYEDINTER") || string.Equals(ev, "VIDEOBEGAN"))
+			{
+				AppLovin.PreloadInterstitial();
+				AppController.adShowing = false;
+				AudioListener.volume = 0f;
+			}
+			if (string.Equals(ev, "HIDDENINTER") || string.Equals(ev, "VIDEOSTOPPED"))
+			{
+				AppController.adShowing = true;
+				AudioListener.volume = 1f;
+			}
+			if (string.Equals(ev, "LOADEDINTER"))
+			{
+			}
+			if (string.Equals(ev, "LOADFAILED"))
+			{
+			}
+		}
+	}
+}
