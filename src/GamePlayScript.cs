@@ -43,7 +43,7 @@ public class GamePlayScript : MonoBehaviour
 
 
 
-    public enum GameMode { MissionMode0, MissionMode1, MissionMode2, MissionMode3 };
+    public enum GameMode { MissionMode0, MissionMode1, MissionMode2, MissionMode3, FreeRide };
     private void Awake() {
         currentMode = GameMode.MissionMode0;
         Time.timeScale = 1;
