@@ -111,7 +111,7 @@ public static class Program
         if (g.GetComponent<Button>() is Button button)
             line += button.interactable ? " [button]" : " [button, disabled]";
         if (g.GetComponent<Image>() is Image image)
-            line += " [image fill " + image.fillAmount.ToString("0.00") + "]";
+            line += " [image fill " + image.fillAmount.ToString("0.00") + " alpha " + image.alpha.ToString("0.00") + "]";
         Console.WriteLine(line);
         for (int i = 0; i < g.transform.childCount; i++)
             Tree(g.transform.GetChild(i).gameObject, depth + 1);

@@ -144,7 +144,7 @@ public static class Scenes
         BuildCarSelection(cars, levels);
         BuildLevelSelection(mm, levels);
 
-        GameObject store = mm.storePannel = Off(Ui("Store", canvas));
+        GameObject store = mm.storePannel = Off(Ui("StorePanel", canvas));
         With<StoreHandler>(store, s =>
         {
             s.storePannel = Ui("Packs", store);
@@ -357,6 +357,7 @@ public static class Scenes
 
         LevelManager levels = Obj("LevelManager").AddComponent<LevelManager>();
         levels.Vehicles = new[] { taxi, taxi, taxi, taxi };
+        GameObject spawnPoints = Obj("SpawnPoints", levels.gameObject), stagesParent = Obj("Levels", levels.gameObject);
         var spawns = new GameObject[4][];
         var stages = new GameObject[4][];
         for (int m = 0; m < 4; m++)
@@ -366,8 +367,8 @@ public static class Scenes
             for (int i = 0; i < 10; i++)
             {
                 float x = 1000 * m + 100 * i;
-                spawns[m][i] = At(Obj("Mode" + m + "Spawn" + (i + 1)), x, 0, 0);
-                stages[m][i] = Off(Obj("Mode" + m + "Level" + (i + 1)));
+                spawns[m][i] = At(Obj("Mode" + m + "Spawn" + (i + 1), spawnPoints), x, 0, 0);
+                stages[m][i] = Off(Obj("Mode" + m + "Level" + (i + 1), stagesParent));
                 if (m == 0)
                     At(Volume("ReachPoint", stages[m][i], "ReachPoint", true, 4), x, 0, 50);
                 At(Volume("Hurdle", stages[m][i], "Hurdles", true, 2, "Grey"), x + 20, 0, 20);

@@ -64,6 +64,8 @@ public class GamePlayScript : MonoBehaviour
         selectedLevelMode1is = PlayerPrefs.GetInt("SelectedLevelMode1", 1);
         selectedLevelMode2is = PlayerPrefs.GetInt("SelectedLevelMode2", 1);
         selectedLevelMode3is = PlayerPrefs.GetInt("SelectedLevelMode3", 1);
+        selectedMissionPlayerPrefs = PlayerPrefs.GetInt("SelectedMission", 1);
+        selectedDrivingTestPLayerPrefs = PlayerPrefs.GetInt("SelectedDrivingTest", 1);
 
         SoundManager.PlayMusic(gpSound);
 
@@ -129,28 +131,31 @@ public class GamePlayScript : MonoBehaviour
 
         if (currentMode == GameMode.MissionMode0) {
             // Level 5 is treated as the last level here, but the unlock code allows up to 10.
-            // After the main menu load starts, the _GamePlay load below still runs, so both loads
-            // are requested.
+            // On level 5 only the main menu loads.
             if (selectedLevelMode0is == 5) {
                 DPLoadScreen.Instance.LoadLevel("_MainMenu", false, "LoadScreen");
+                return;
             }
             else { PlayerPrefs.SetInt("SelectedLevelMode0", PlayerPrefs.GetInt("SelectedLevelMode0", 1) + 1); }
             DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
         } else if (currentMode == GameMode.MissionMode1) {
             if (selectedLevelMode1is == 5) {
                 DPLoadScreen.Instance.LoadLevel("_MainMenu", false, "LoadScreen");
+                return;
             }
             else { PlayerPrefs.SetInt("SelectedLevelMode1", PlayerPrefs.GetInt("SelectedLevelMode1", 1) + 1); }
             DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
         } else if (currentMode == GameMode.MissionMode2) {
             if (selectedLevelMode2is == 5) {
                 DPLoadScreen.Instance.LoadLevel("_MainMenu", false, "LoadScreen");
+                return;
             }
             else { PlayerPrefs.SetInt("SelectedLevelMode2", PlayerPrefs.GetInt("SelectedLevelMode2", 1) + 1); }
             DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
         } else if (currentMode == GameMode.MissionMode3) {
             if (selectedLevelMode3is == 5) {
                 DPLoadScreen.Instance.LoadLevel("_MainMenu", false, "LoadScreen");
+                return;
             }
             else { PlayerPrefs.SetInt("SelectedLevelMode3", PlayerPrefs.GetInt("SelectedLevelMode3", 1) + 1); }
             DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");

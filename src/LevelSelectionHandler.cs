@@ -43,6 +43,7 @@ public class LevelSelectionHandler : MonoBehaviour
     public void OnEnable()
     {
         modeSelectionPannel.SetActive(true);
+        Init_Modes();
     }
 
     /// <summary>
@@ -156,7 +157,7 @@ public class LevelSelectionHandler : MonoBehaviour
     {
         MainMenuScript._instance.ButtonClickSound();
         // currentMode must be set before LoadLevel so the gameplay scene reads the right mode.
-        GameConstants.currentMode = 1;
+        GameConstants.currentMode = 2;
         DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
         Debug.Log("FreeModeScene Load");
     }
@@ -168,7 +169,7 @@ public class LevelSelectionHandler : MonoBehaviour
     public void DrivingTestPlayLevel(int level)
     {
         MainMenuScript._instance.ButtonClickSound();
-        GameConstants.currentMode = 2;
+        GameConstants.currentMode = 1;
         PlayerPrefs.SetInt("SelectedDrivingTest", level);
         DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
         Debug.Log("Driving Test Mode Load");

@@ -63,7 +63,7 @@ public class PlayerTriggerHandler : MonoBehaviour
     {
         Debug.Log("Other Gameobject name is :" + other.gameObject.tag);
 
-        if (other.gameObject.CompareTag("ReachPoint"))
+        if (other.gameObject.CompareTag("ReachPoint") || other.gameObject.CompareTag("Customer"))
         {
             parkingImg.gameObject.SetActive(true);
         }
@@ -87,7 +87,7 @@ public class PlayerTriggerHandler : MonoBehaviour
     {
         if (parkingImg != null)
         {
-            if (other.gameObject.CompareTag("ReachPoint"))
+            if (other.gameObject.CompareTag("ReachPoint") || (other.gameObject.CompareTag("Customer") && customer == null))
             {
                 // Grows 0.01 per physics step spent inside. At Unity's default 0.02 s fixed step,
                 // a full fill takes 100 steps, about 2 seconds.
@@ -100,6 +100,12 @@ public class PlayerTriggerHandler : MonoBehaviour
                     gameObject.GetComponent<RCC_CarControllerV3>().KillOrStartEngine();
                     gameObject.GetComponent<RCC_CarControllerV3>().handbrakeInput = 1;
                     gameObject.GetComponent<Rigidbody>().isKinematic = true;
+                    if (other.gameObject.CompareTag("Customer"))
+                    {
+                        customer = other.gameObject;
+                        StartCoroutine(DelayCustomerGetIn());
+                        return;
+                    }
                     // Removing the reach point stops further OnTriggerStay calls for it, so the
                     // fill cannot complete a second time.
                     Destroy(other.gameObject);
@@ -108,7 +114,15 @@ public class PlayerTriggerHandler : MonoBehaviour
                     if (LevelCompleteCalOnce)
                     {
                         LevelCompleteCalOnce = false;
-                        CallingLevelComplete();
+                        // With a customer aboard, the reach point is the customer's drop point.
+                        if (customer != null)
+                        {
+                            StartCoroutine(DelayCustomerGetOut());
+                        }
+                        else
+                        {
+                            CallingLevelComplete();
+                        }
                     }
                 }
             }
@@ -151,6 +165,8 @@ public class PlayerTriggerHandler : MonoBehaviour
         if (GamePlayScript._instance.currentMode == GamePlayScript.GameMode.FreeRide ||
             GamePlayScript._instance.currentMode == GamePlayScript.GameMode.MissionMode2)
         {
+            spawnScript.SpawnChrPointOff();
+            spawnScript.SpawnCube();
         }
         else if (GamePlayScript._instance.currentMode == GamePlayScript.GameMode.MissionMode3)
         {

@@ -16,6 +16,7 @@ public class PropChangedToRed : MonoBehaviour
 
     private void OnCollisionEnter(Collision col)
     {
+        rend.material = mat;
 
     }
 
