@@ -89,7 +89,10 @@ public static class Program
                         Console.WriteLine("GUI " + drawn);
                 }
                 else
+                {
+                    Tree(target, 0);
                     Look(target);
+                }
                 break;
             case "prefs":
                 foreach (var pref in PlayerPrefs.All)
@@ -119,7 +122,8 @@ public static class Program
 
     static void Look(GameObject g)
     {
-        Console.WriteLine(g.name + " (tag " + g.tag + ") at " + g.transform.position + " rotation " + g.transform.rotation);
+        Console.WriteLine(g.name + " (tag " + g.tag + ") at " + g.transform.position + " rotation " + g.transform.rotation
+            + (g.transform is RectTransform rect ? " anchored " + rect.anchoredPosition : ""));
         foreach (Component c in g.GetComponentsInChildren<Component>().Where(c => c.gameObject == g && !(c is Transform)))
         {
             Console.WriteLine("  " + c.GetType().Name);

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
@@ -449,7 +450,7 @@ public static class Scenes
         GameObject trigger = At(Volume("EventTrigger", null, "Untagged", true, 2), -200, 0, 0);
         SWS.EventCollisionTrigger events = trigger.AddComponent<SWS.EventCollisionTrigger>();
         events.myEvent = new UnityEvent();
-        events.myEvent.AddListener(() => events.ApplyForce(10));
+        events.myEvent.AddListener(() => events.ApplyForce(100));
         for (int i = 1; i <= 3; i++)
         {
             GameObject walker = At(Volume("Walker" + i, null, "Untagged", true, 1), -200 + 3 * i - 6, 0, 3.5f);
@@ -457,7 +458,8 @@ public static class Scenes
             walker.AddComponent<NavMeshAgent>();
             With<SWS.navMove>(walker, n =>
             {
-                n.waypoints = new[] { walker.transform };
+                n.waypoints = new[] { walker.transform.position, walker.transform.position + new Vector3(0, 0, 2) }
+                    .Select((p, j) => At(Obj("Walker" + i + "Point" + j), p.x, p.y, p.z).transform).ToArray();
                 n.onStart = true;
             });
         }

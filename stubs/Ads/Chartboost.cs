@@ -7,10 +7,8 @@ namespace ChartboostSDK
 {
     public static class CBSettings
     {
-        internal static string appId;
-
-        /// <summary>Keeps the app id for what is printed; the signature is not checked.</summary>
-        public static void setAppId(string appId, string appSignature) => CBSettings.appId = appId;
+        /// <summary>Set from the editor only; nothing checks the id here.</summary>
+        public static void setAppId(string appId, string appSignature) { }
     }
 
     public sealed class CBLocation
@@ -38,7 +36,7 @@ namespace ChartboostSDK
         public static void showInterstitial(CBLocation location)
         {
             if (cached.Remove(location))
-                Debug.Log("Chartboost: interstitial at " + location + " (app " + CBSettings.appId + ")");
+                Debug.Log("Chartboost: interstitial at " + location);
         }
     }
 }

@@ -21,11 +21,20 @@ namespace AllevanTools.SoundManager
         {
             music = clip;
             musicPaused = false;
+            Debug.Log("SoundManager: music " + clip + " at volume " + globalMusicVolume);
         }
 
-        public static void PauseAllMusic() => musicPaused = true;
+        public static void PauseAllMusic()
+        {
+            musicPaused = true;
+            Debug.Log("SoundManager: music paused");
+        }
 
-        public static void ResumeAllMusic() => musicPaused = false;
+        public static void ResumeAllMusic()
+        {
+            musicPaused = false;
+            Debug.Log("SoundManager: music resumed");
+        }
 
         public static void PlaySound(AudioClip clip) => lastSound = clip;
 

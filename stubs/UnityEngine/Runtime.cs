@@ -153,6 +153,8 @@ namespace UnityEngine
             public float startSpeedMultiplier { get => system.speedMultiplier; set => system.speedMultiplier = value; }
 
             public float startLifetimeMultiplier { get => system.lifetimeMultiplier; set => system.lifetimeMultiplier = value; }
+
+            public override string ToString() => "size x" + startSizeMultiplier + ", speed x" + startSpeedMultiplier + ", lifetime x" + startLifetimeMultiplier;
         }
     }
 
