@@ -122,7 +122,7 @@ namespace UnityEngine.Purchasing
 
         public ProductType type { get; }
 
-        internal ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
             this.type = type;
@@ -141,7 +141,13 @@ namespace UnityEngine.Purchasing
         /// <summary>The stand-in store's receipt of the last paid purchase; null before.</summary>
         public string receipt { get; internal set; }
 
-        internal Product(ProductDefinition definition) => this.definition = definition;
+        /// <summary>A test may hand its own product and receipt to ProcessPurchase.</summary>
+        public Product(ProductDefinition definition, string transactionID = null, string receipt = null)
+        {
+            this.definition = definition;
+            this.transactionID = transactionID;
+            this.receipt = receipt;
+        }
     }
 
     public class ProductCollection
