@@ -188,11 +188,11 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
 					{
 						isremoveAds = false;
 						Debug.Log("Remove Ads Purchased");
+						Data.RemoveAdsPurchased();
 						if (MainMenuScript._instance != null)
 						{
 							MainMenuScript._instance.checkRemoveAds();
 						}
-						Data.RemoveAdsPurchased();
 					}
 					else if (isUnlockAll)
 					{
