@@ -453,12 +453,12 @@ public static class Scenes
         events.myEvent.AddListener(() => events.ApplyForce(100));
         for (int i = 1; i <= 3; i++)
         {
-            GameObject walker = At(Volume("Walker" + i, null, "Untagged", true, 1), -200 + 3 * i - 6, 0, 3.5f);
+            GameObject walker = At(Volume("Walker" + i, null, "Untagged", true, 1), -200 + 3 * i - 6, 0, 2);
             walker.AddComponent<Rigidbody>();
             walker.AddComponent<NavMeshAgent>();
             With<SWS.navMove>(walker, n =>
             {
-                n.waypoints = new[] { walker.transform.position, walker.transform.position + new Vector3(0, 0, 2) }
+                n.waypoints = new[] { walker.transform.position, walker.transform.position + new Vector3(0, 0, 1) }
                     .Select((p, j) => At(Obj("Walker" + i + "Point" + j), p.x, p.y, p.z).transform).ToArray();
                 n.onStart = true;
             });
