@@ -16,8 +16,9 @@ public static class Program
         PlayerPrefs.Open(PrefsFile);
         Scenes.Register();
         Engine.Load(Scenes.First);
+        string scene = null;
         string line;
-        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        while (!Engine.quit && (scene = ShowScene(scene)) != null && (line = Console.ReadLine()) != null)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
@@ -36,6 +37,17 @@ public static class Program
             }
         }
         PlayerPrefs.Save();
+    }
+
+    /// <summary>Prints the scene when another one has loaded, with its objects.</summary>
+    static string ShowScene(string shown)
+    {
+        if (Engine.sceneName != shown)
+        {
+            Console.WriteLine("Scene: " + Engine.sceneName);
+            Command(new[] { "look" });
+        }
+        return Engine.sceneName;
     }
 
     static void Command(string[] words)

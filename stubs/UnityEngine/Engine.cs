@@ -145,7 +145,8 @@ namespace UnityEngine
         /// <summary>Sends Awake (once) and OnEnable, or OnDisable, down a branch that changed state.</summary>
         internal static void SetActive(GameObject g, bool active)
         {
-            foreach (GameObject d in Tree(g, true).ToArray())
+            var branch = new[] { g }.Concat(g.transform.children.SelectMany(c => Tree(c.gameObject, true)));
+            foreach (GameObject d in branch.ToArray())
                 foreach (MonoBehaviour b in d.components.OfType<MonoBehaviour>().ToArray())
                 {
                     if (active)
