@@ -158,8 +158,6 @@ namespace UnityEngine.Purchasing
 
         /// <summary>The product with this id, or null.</summary>
         public Product WithID(string id) => all.FirstOrDefault(p => p.definition.id == id);
-
-        internal bool Contains(Product product) => all.Contains(product);
     }
 
     public class PurchaseEventArgs
@@ -204,12 +202,6 @@ namespace UnityEngine.Purchasing
 
         public void InitiatePurchase(Product product)
         {
-            if (product == null || !products.Contains(product))
-            {
-                Debug.Log("Store (stand-in): no such product " + product?.definition.id);
-                listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
             if (!UnityPurchasing.testStorePays)
             {
                 Debug.Log("Store (stand-in): purchase of " + product.definition.id + " declined, no payment is taken");

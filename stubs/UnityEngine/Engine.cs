@@ -267,8 +267,6 @@ namespace UnityEngine
                     return Time.time >= time - 1e-4f;
                 case WWW www:
                     return www.isDone;
-                case Coroutine other:
-                    return other.done;
                 default:
                     return true;
             }

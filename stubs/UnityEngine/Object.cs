@@ -131,8 +131,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-
         public T[] GetComponentsInChildren<T>() => Engine.Tree(this, true).SelectMany(g => g.components).OfType<T>().ToArray();
 
         public bool CompareTag(string tag) => this.tag == tag;

@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => values[key] = value;
 
-        public static void DeleteAll() => values.Clear();
-
         public static void Save()
         {
             if (file != null)
