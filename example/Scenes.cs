@@ -21,6 +21,9 @@ public static class Scenes
     public static void Register()
     {
         Application.identifier = "com.example.game";
+        GameConstants._MoreApps = "https://example.com/more-apps";
+        GameConstants._PrivacyPolicy = "https://example.com/privacy";
+        GameConstants._RateUs = "https://play.google.com/store/apps/details?id=" + Application.identifier;
         Engine.Register(First, BuildSplash);
         Engine.Register("_MainMenu", BuildMainMenu);
         Engine.Register("_GamePlay", BuildGamePlay);
@@ -244,11 +247,13 @@ public static class Scenes
         var strips = new GameObject[4];
         UnityAction[] backs = { l.back1, l.back2, l.back3, l.back4 };
         string[] names = { "Level", "Test", "Level", "Mission" };
+        // Three driving tests and five missions stand in SpawnHandler; the other modes keep ten.
+        int[] counts = { 10, 3, 10, 5 };
         for (int m = 0; m < 4; m++)
         {
             GameObject panel = Off(Ui("Mode" + m + "Levels", levels));
             strips[m] = Ui("Strip", panel);
-            for (int i = 1; i <= 10; i++)
+            for (int i = 1; i <= counts[m]; i++)
             {
                 int level = i, mode = m;
                 Btn(names[m] + i, strips[m], () =>

@@ -64,8 +64,8 @@ public class GamePlayScript : MonoBehaviour
         selectedLevelMode1is = PlayerPrefs.GetInt("SelectedLevelMode1", 1);
         selectedLevelMode2is = PlayerPrefs.GetInt("SelectedLevelMode2", 1);
         selectedLevelMode3is = PlayerPrefs.GetInt("SelectedLevelMode3", 1);
-        selectedMissionPlayerPrefs = PlayerPrefs.GetInt("SelectedMission", 1);
-        selectedDrivingTestPLayerPrefs = PlayerPrefs.GetInt("SelectedDrivingTest", 1);
+        selectedMissionPlayerPrefs = selectedLevelMode3is;
+        selectedDrivingTestPLayerPrefs = selectedLevelMode1is;
 
         SoundManager.PlayMusic(gpSound);
 

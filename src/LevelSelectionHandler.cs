@@ -163,14 +163,15 @@ public class LevelSelectionHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// The chosen test number is stored under SelectedDrivingTest, which is separate from the
-    /// per-mode level keys.
+    /// The chosen test number is stored under SelectedDrivingTest and under SelectedLevelMode1,
+    /// which the gameplay scene reads.
     /// </summary>
     public void DrivingTestPlayLevel(int level)
     {
         MainMenuScript._instance.ButtonClickSound();
         GameConstants.currentMode = 1;
         PlayerPrefs.SetInt("SelectedDrivingTest", level);
+        PlayerPrefs.SetInt("SelectedLevelMode1", level);
         DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
         Debug.Log("Driving Test Mode Load");
     }
@@ -190,6 +191,7 @@ public class LevelSelectionHandler : MonoBehaviour
     {
         MainMenuScript._instance.ButtonClickSound();
         PlayerPrefs.SetInt("SelectedMission", level);
+        PlayerPrefs.SetInt("SelectedLevelMode3", level);
         DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
     }
 

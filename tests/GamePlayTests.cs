@@ -19,9 +19,9 @@ public class GamePlayTests : Game
         Load("_GamePlay");
         Assert.Equal(Find("Mode0Spawn2").transform.position, Find("Taxi").transform.position);
         Assert.True(Shown("Mode0Level2/ReachPoint"));
-        PlayerPrefs.SetInt("SelectedMission", 2);
-        GameConstants.currentMode = 3;
-        Load("_GamePlay");
+        PlayerPrefs.SetInt("UnlockedMissionMode", 1);
+        PlayerPrefs.SetInt("UnlockedMode3Levels", 2);
+        Play("Mode3", "Mission2");
         Assert.Equal(Find("Mission2/Start").transform.position, Find("Taxi").transform.position);
         Assert.True(Kinematic);
         Wait(0.5f);
@@ -136,6 +136,11 @@ public class GamePlayTests : Game
         Engine.Frame();
         Assert.True(Shown("MainMenu"));
         Assert.False(Shown("GamePlay"));
+        PlayerPrefs.SetInt("UnlockedMissionMode", 1);
+        Play("Mode3", "Mission1");
+        GamePlayScript._instance.NextLevel();
+        Wait(0.1f);
+        Assert.True(Shown("Mission2"));
     }
 
     [Fact]
@@ -148,7 +153,7 @@ public class GamePlayTests : Game
         GamePlayScript._instance.ShowRateScreen();
         Click("Rate");
         Assert.False(Shown("RateScreen"));
-        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=", Log);
+        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.game", Log);
     }
 
     [Fact]
@@ -179,9 +184,9 @@ public class GamePlayTests : Game
     [Fact]
     public void AMissionCountsItsCustomersDownToComplete()
     {
-        PlayerPrefs.SetInt("SelectedMission", 2);
-        GameConstants.currentMode = 3;
-        Load("_GamePlay");
+        PlayerPrefs.SetInt("UnlockedMissionMode", 1);
+        PlayerPrefs.SetInt("UnlockedMode3Levels", 2);
+        Play("Mode3", "Mission2");
         Wait(4);
         Click("OK");
         Assert.Equal(2, Find("SpawnHandler").GetComponent<SpawnHandler>().missionCustomers);
@@ -204,9 +209,9 @@ public class GamePlayTests : Game
     [Fact]
     public void ADrivingTestShowsItsOwnObjective()
     {
-        PlayerPrefs.SetInt("SelectedDrivingTest", 3);
-        GameConstants.currentMode = 1;
-        Load("_GamePlay");
+        PlayerPrefs.SetInt("UnlockedDrivingTestMode", 1);
+        PlayerPrefs.SetInt("UnlockedMode1Levels", 3);
+        Play("Mode1", "Test3");
         Assert.True(Shown("DrivingTest3/Finish"));
         Wait(4);
         Assert.Equal(GameConstants.drivingtestObjective[2], TextOf("ObjectiveText"));

@@ -217,11 +217,11 @@ public class MenuTests : Game
         PlayerPrefs.SetInt("UnlockedMode1Levels", 2);
         Play("Mode1", "Test2");
         Assert.Equal(1, GameConstants.currentMode);
-        Assert.Equal(2, Pref("SelectedDrivingTest"));
+        Assert.Equal(2, Pref("SelectedLevelMode1"));
         PlayerPrefs.SetInt("UnlockedMissionMode", 1);
         PlayerPrefs.SetInt("UnlockedMode3Levels", 2);
         Play("Mode3", "Mission2");
-        Assert.Equal(2, Pref("SelectedMission"));
+        Assert.Equal(2, Pref("SelectedLevelMode3"));
         Assert.Equal(GamePlayScript.GameMode.MissionMode3, GamePlayScript._instance.currentMode);
     }
 }

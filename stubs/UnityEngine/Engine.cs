@@ -60,6 +60,7 @@ namespace UnityEngine
             foreach (GameObject g in roots.Where(g => !g.persistent).ToArray())
                 DestroyNow(g);
             touching.Clear();
+            GUI.drawn.Clear();
             int before = roots.Count;
             sceneName = scene;
             loading = true;
