@@ -18,6 +18,8 @@ public class Blackout : MonoBehaviour
     {
 
         blackImg.gameObject.SetActive(true);
+        // A fade from an earlier enable leaves the alpha at zero, so it is set back to black.
+        blackImg.CrossFadeAlpha(1f, 0f, true);
         StartCoroutine(DelayblackoutImg());
 
     }

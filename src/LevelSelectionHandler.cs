@@ -197,8 +197,8 @@ public class LevelSelectionHandler : MonoBehaviour
 
     /// <summary>
     /// The level is read by the gameplay scene from the SelectedLevelModeN key matching
-    /// currentMode. The unlock count is overwritten with the same value, so picking an earlier
-    /// level lowers the saved progress to it. An unknown mode saves nothing but still loads the
+    /// currentMode. The unlock count is raised to the level if it is lower, so picking an earlier
+    /// level keeps the saved progress. An unknown mode saves nothing but still loads the
     /// scene.
     /// </summary>
     public void LevelBtnClicked(int level)
@@ -207,19 +207,19 @@ public class LevelSelectionHandler : MonoBehaviour
         switch (GameConstants.currentMode)
         {
             case 0:
-                PlayerPrefs.SetInt("UnlockedMode0Levels", level);
+                PlayerPrefs.SetInt("UnlockedMode0Levels", Mathf.Max(level, PlayerPrefs.GetInt("UnlockedMode0Levels", 1)));
                 PlayerPrefs.SetInt("SelectedLevelMode0", level);
                 break;
             case 1:
-                PlayerPrefs.SetInt("UnlockedMode1Levels", level);
+                PlayerPrefs.SetInt("UnlockedMode1Levels", Mathf.Max(level, PlayerPrefs.GetInt("UnlockedMode1Levels", 1)));
                 PlayerPrefs.SetInt("SelectedLevelMode1", level);
                 break;
             case 2:
-                PlayerPrefs.SetInt("UnlockedMode2Levels", level);
+                PlayerPrefs.SetInt("UnlockedMode2Levels", Mathf.Max(level, PlayerPrefs.GetInt("UnlockedMode2Levels", 1)));
                 PlayerPrefs.SetInt("SelectedLevelMode2", level);
                 break;
             case 3:
-                PlayerPrefs.SetInt("UnlockedMode3Levels", level);
+                PlayerPrefs.SetInt("UnlockedMode3Levels", Mathf.Max(level, PlayerPrefs.GetInt("UnlockedMode3Levels", 1)));
                 PlayerPrefs.SetInt("SelectedLevelMode3", level);
                 break;
             default:
@@ -273,24 +273,28 @@ public class LevelSelectionHandler : MonoBehaviour
     {
         Mode0LevelSelPanel.SetActive(false);
         modeSelectionPannel.SetActive(true);
+        MainMenuScript._instance.headerPannel.SetActive(true);
     }
 
     public void back2()
     {
         Mode1LevelSelPanel.SetActive(false);
         modeSelectionPannel.SetActive(true);
+        MainMenuScript._instance.headerPannel.SetActive(true);
     }
 
     public void back3()
     {
         Mode2LevelSelPanel.SetActive(false);
         modeSelectionPannel.SetActive(true);
+        MainMenuScript._instance.headerPannel.SetActive(true);
     }
 
     public void back4()
     {
         Mode3LevelSelPanel.SetActive(false);
         modeSelectionPannel.SetActive(true);
+        MainMenuScript._instance.headerPannel.SetActive(true);
     }
 
     /// <summary>
@@ -361,7 +365,7 @@ public class LevelSelectionHandler : MonoBehaviour
     /// </summary>
     IEnumerator DelayMode0MoveLeftPannel()
     {
-        for (int i = 5 * 595; i >= 0; i = i - 50)
+        for (int i = 5 * 590; i >= 0; i = i - 50)
         {
             yield return new WaitForSeconds(0.1f);
             mode0levelbtns.GetComponent<RectTransform>().anchoredPosition = new Vector2(-i, 0);
@@ -385,7 +389,7 @@ public class LevelSelectionHandler : MonoBehaviour
 
     IEnumerator DelayMode1MoveLeftPannel()
     {
-        for (int i = 5 * 595; i >= 0; i = i - 50)
+        for (int i = 5 * 590; i >= 0; i = i - 50)
         {
             yield return new WaitForSeconds(0.1f);
             mode1levelbtns.GetComponent<RectTransform>().anchoredPosition = new Vector2(-i, 0);
@@ -408,7 +412,7 @@ public class LevelSelectionHandler : MonoBehaviour
 
     IEnumerator DelayMode2MoveLeftPannel()
     {
-        for (int i = 5 * 595; i >= 0; i = i - 50)
+        for (int i = 5 * 590; i >= 0; i = i - 50)
         {
             yield return new WaitForSeconds(0.1f);
             mode2levelbtns.GetComponent<RectTransform>().anchoredPosition = new Vector2(-i, 0);
@@ -431,7 +435,7 @@ public class LevelSelectionHandler : MonoBehaviour
 
     IEnumerator DelayMode3MoveLeftPannel()
     {
-        for (int i = 5 * 595; i >= 0; i = i - 50)
+        for (int i = 5 * 590; i >= 0; i = i - 50)
         {
             yield return new WaitForSeconds(0.1f);
             mode3levelbtns.GetComponent<RectTransform>().anchoredPosition = new Vector2(-i, 0);

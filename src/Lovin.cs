@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class Lovin : MonoBehaviour
@@ -26,8 +27,9 @@ public class Lovin : MonoBehaviour
 
 	private void onAppLovinEventReceived(string ev)
 	{
-		// Every event is ignored while the device is offline, reward approvals included.
-		if (Application.internetReachability != NetworkReachability.NotReachable)
+		// While the device is offline every event but an ad's close is ignored, reward approvals
+		// included.
+		if (Application.internetReachability != NetworkReachability.NotReachable || string.Equals(ev, "HIDDENINTER") || string.Equals(ev, "VIDEOSTOPPED"))
 		{
 			if (ev.Contains("REWARDAPPROVEDINFO"))
 			{
@@ -39,7 +41,7 @@ public class Lovin : MonoBehaviour
 				// Reward events are split on '|'. Fewer than three fields, or a second field that
 				// is not a number, throws before the reward is granted.
 				string[] array = ev.Split(separator);
-				double num = double.Parse(array[1]);
+				double num = double.Parse(array[1], CultureInfo.InvariantCulture);
 				AudioListener.volume = 1f;
 				string text = array[2];
 				Data.RewardedAdWatched();
@@ -49,12 +51,12 @@ public class Lovin : MonoBehaviour
 			if (string.Equals(ev, "DISPLAYEDINTER") || string.Equals(ev, "VIDEOBEGAN"))
 			{
 				AppLovin.PreloadInterstitial();
-				AppController.adShowing = false;
+				AppController.adShowing = true;
 				AudioListener.volume = 0f;
 			}
 			if (string.Equals(ev, "HIDDENINTER") || string.Equals(ev, "VIDEOSTOPPED"))
 			{
-				AppController.adShowing = true;
+				AppController.adShowing = false;
 				AudioListener.volume = 1f;
 			}
 			if (string.Equals(ev, "LOADEDINTER"))

@@ -46,15 +46,14 @@ public class PlayerTriggerHandler : MonoBehaviour
 
     /// <summary>
     /// Swaps between mat and the given material every 0.3 s, then starts itself again, so the blink
-    /// repeats for as long as this component runs coroutines. Each swap assigns a fresh Material
-    /// copy.
+    /// repeats for as long as this component runs coroutines.
     /// </summary>
     private IEnumerator Blink_Object(GameObject obj, Material old)
     {
         rend = obj.gameObject.GetComponent<Renderer>();
-        rend.material = new Material(mat);
+        rend.material = mat;
         yield return new WaitForSeconds(0.3f);
-        rend.material = new Material(old);
+        rend.material = old;
         yield return new WaitForSeconds(0.3f);
         StartCoroutine(Blink_Object(obj, old));
     }

@@ -106,7 +106,6 @@ public class SpawnHandler : MonoBehaviour
     public void SpawnCharacter()
     {
         R = Random.Range(0, customerSpawnPoints.transform.childCount);
-        customerSpawnPoints.transform.GetChild(R).gameObject.SetActive(true);
         C = Random.Range(0, characters.Length);
         // Only one re-roll, so a repeat is still possible. With 2 points the repeat chance drops
         // from 1/2 to 1/4.
@@ -114,6 +113,7 @@ public class SpawnHandler : MonoBehaviour
         {
             R = Random.Range(0, customerSpawnPoints.transform.childCount);
         }
+        customerSpawnPoints.transform.GetChild(R).gameObject.SetActive(true);
         GameObject obj;
         obj = (GameObject)Instantiate(characters[C], customerSpawnPoints.transform.GetChild(R).position,
             customerSpawnPoints.transform.GetChild(R).rotation);

@@ -29,14 +29,14 @@ public class  box: MonoBehaviour {
 			
 
 
-		rend.material = new Material(mat);
+		rend.material = mat;
 
 			yield return new WaitForSeconds(.3f);
 
 
 
 
-		rend.material=new Material(old);
+		rend.material=old;
 
 		yield return new WaitForSeconds(.3f);
 		 		 // Restarting itself keeps the obstacle blinking on a 0.6 second cycle.

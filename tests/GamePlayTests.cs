@@ -179,6 +179,15 @@ public class GamePlayTests : Game
         Assert.True(Shown("Customer"));
         Wait(1);
         Assert.Contains(TextOf("ObjectiveText").TrimEnd('.'), string.Join("|", GameConstants.completeTour));
+        SpawnHandler spawn = Find("SpawnHandler").GetComponent<SpawnHandler>();
+        spawn.SpawnChrPointOff();
+        for (int i = 0; i < 40; i++)
+        {
+            spawn.SpawnCharacter();
+            spawn.SpawnChrPointOff();
+            for (int k = 1; k <= 4; k++)
+                Assert.False(Shown("CustomerPoint" + k));
+        }
     }
 
     [Fact]

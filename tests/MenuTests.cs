@@ -194,10 +194,10 @@ public class MenuTests : Game
     [Fact]
     public void EachStartSavesItsKeysAndModeAndLoadsTheGame()
     {
-        PlayerPrefs.SetInt("UnlockedMode0Levels", 2);
+        PlayerPrefs.SetInt("UnlockedMode0Levels", 3);
         Play("Mode0", "Level2");
         Assert.Equal(2, Pref("SelectedLevelMode0"));
-        Assert.Equal(2, Pref("UnlockedMode0Levels"));
+        Assert.Equal(3, Pref("UnlockedMode0Levels"));
         Assert.True(Shown("GamePlay"));
         (string button, int mode, string key)[] starts =
         {

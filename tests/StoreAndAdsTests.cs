@@ -1,3 +1,4 @@
+using System.Globalization;
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -119,7 +120,7 @@ public class StoreAndAdsTests : Game
         Click("Pause");
         Assert.Contains("AppLovin: interstitial", Log);
         Assert.Equal(1, AudioListener.volume);
-        Assert.True(AppController.adShowing);
+        Assert.False(AppController.adShowing);
         Click("Resume");
         GamePlayScript._instance.LevelFailed();
         Wait(4.1f);
@@ -162,9 +163,15 @@ public class StoreAndAdsTests : Game
         StartGame(0.1f);
         Find("Lovin").SendMessage("onAppLovinEventReceived", "DISPLAYEDINTER");
         Assert.Equal(0, AudioListener.volume);
-        Assert.False(AppController.adShowing);
+        Assert.True(AppController.adShowing);
         Find("Lovin").SendMessage("onAppLovinEventReceived", "HIDDENINTER");
         Assert.Equal(1, AudioListener.volume);
+        Load("_MainMenu");
+        GameConstants.watchVideoAdCount = 1;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        Find("Lovin").SendMessage("onAppLovinEventReceived", "REWARDAPPROVEDINFO|2.5|coins");
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Assert.Equal(50, Pref("Total_Coins"));
         Application.internetReachability = NetworkReachability.NotReachable;
         Find("Lovin").SendMessage("onAppLovinEventReceived", "DISPLAYEDINTER");
         Assert.Equal(1, AudioListener.volume);

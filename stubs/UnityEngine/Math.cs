@@ -144,6 +144,8 @@ namespace UnityEngine
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random
