@@ -31,7 +31,7 @@ public class CarSelectionScript : MonoBehaviour
     /// <summary>
     /// Camera position index, wrapped separately from carCounter.
     /// </summary>
-    int i;
+    int cameraIndex;
     // Start is called before the first frame update
     void Start()
     {
@@ -59,7 +59,6 @@ public class CarSelectionScript : MonoBehaviour
         {
             allCars.transform.GetChild(i).gameObject.SetActive(false);
         }
-        int activeCar = PlayerPrefs.GetInt("Selected_Car", 1);
         // Shows the car at carCounter, not the saved "Selected_Car".
         allCars.transform.GetChild(carCounter - 1).gameObject.SetActive(true);
         if (PlayerPrefs.GetInt("Unlocked_Car" + carCounter, 0) > 0)
@@ -79,15 +78,15 @@ public class CarSelectionScript : MonoBehaviour
     }
     public void NextCar()
     {
-        if (i < Cameraposition.Length)
+        if (cameraIndex < Cameraposition.Length)
         {
-            i++;
+            cameraIndex++;
 
 
             // Wraps to the first camera position after the last one.
-            if (i == Cameraposition.Length)
+            if (cameraIndex == Cameraposition.Length)
             {
-                i = 0;
+                cameraIndex = 0;
             }
 
 
@@ -96,7 +95,7 @@ public class CarSelectionScript : MonoBehaviour
 
 
 
-            cam.target = Cameraposition[i];
+            cam.target = Cameraposition[cameraIndex];
             StartCoroutine(DelayNextCar());
         }
     }
@@ -148,15 +147,15 @@ public class CarSelectionScript : MonoBehaviour
     public void PreviousCar()
     {
 
-        if (i > -1)
+        if (cameraIndex > -1)
         {
-            i--;
+            cameraIndex--;
             // Wraps from the first camera position to the last one.
-            if (i == -1)
+            if (cameraIndex == -1)
             {
-                i = Cameraposition.Length - 1;
+                cameraIndex = Cameraposition.Length - 1;
             }
-            cam.target = Cameraposition[i];
+            cam.target = Cameraposition[cameraIndex];
         }
 
 

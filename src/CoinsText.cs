@@ -7,7 +7,7 @@ public class CoinsText : MonoBehaviour
 {
     public Currency current;
     public AudioClip coins;
-    private int temp;
+    private int total;
 
     public enum Currency
     {
@@ -19,11 +19,11 @@ public class CoinsText : MonoBehaviour
 
         if (current == Currency.Coins)
         {
-            temp = PlayerPrefs.GetInt("Total_Coins", GameConstants._TotalCoins);
+            total = PlayerPrefs.GetInt("Total_Coins", GameConstants._TotalCoins);
         }
         else
         {
-            temp = PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins);
+            total = PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins);
         }
 
         // Cleared so the old value is not shown before the first tick.
@@ -36,13 +36,13 @@ public class CoinsText : MonoBehaviour
 
         // Counts up in steps of 200 every 0.01s, e.g. 1000 shows 0, 200, ..., 800, then 1000. If
         // the value is zero or below, only the final value is shown.
-        for (int i = 0; i < temp; i += 200)
+        for (int i = 0; i < total; i += 200)
         {
             yield return new WaitForSeconds(0.01f);
             gameObject.GetComponent<Text>().text = i.ToString();
 
         }
-        gameObject.GetComponent<Text>().text = temp.ToString();
+        gameObject.GetComponent<Text>().text = total.ToString();
     }
 
 

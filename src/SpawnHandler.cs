@@ -25,8 +25,8 @@ public class SpawnHandler : MonoBehaviour
     public GameObject[] Mode3Levels;
     public GameObject[] Mode4Levels;
 
-    int R;
-    int C;
+    int spawnPointIndex;
+    int characterIndex;
 
     void SpawnTaxi()
     {
@@ -105,22 +105,21 @@ public class SpawnHandler : MonoBehaviour
 
     public void SpawnCharacter()
     {
-        R = Random.Range(0, customerSpawnPoints.transform.childCount);
-        C = Random.Range(0, characters.Length);
+        spawnPointIndex = Random.Range(0, customerSpawnPoints.transform.childCount);
+        characterIndex = Random.Range(0, characters.Length);
         // Only one re-roll, so a repeat is still possible. With 2 points the repeat chance drops
         // from 1/2 to 1/4.
-        if (GameConstants.currentSpawnPoint == R)
+        if (GameConstants.currentSpawnPoint == spawnPointIndex)
         {
-            R = Random.Range(0, customerSpawnPoints.transform.childCount);
+            spawnPointIndex = Random.Range(0, customerSpawnPoints.transform.childCount);
         }
-        customerSpawnPoints.transform.GetChild(R).gameObject.SetActive(true);
-        GameObject obj;
-        obj = (GameObject)Instantiate(characters[C], customerSpawnPoints.transform.GetChild(R).position,
-            customerSpawnPoints.transform.GetChild(R).rotation);
+        customerSpawnPoints.transform.GetChild(spawnPointIndex).gameObject.SetActive(true);
+        GameObject obj = Instantiate(characters[characterIndex], customerSpawnPoints.transform.GetChild(spawnPointIndex).position,
+            customerSpawnPoints.transform.GetChild(spawnPointIndex).rotation);
         obj.name = "Customer";
         // currentSpawnPoint is shared with SpawnCube, so each avoids the index last picked by
         // either method, even though they use different parents.
-        GameConstants.currentSpawnPoint = R;
+        GameConstants.currentSpawnPoint = spawnPointIndex;
        
        
         if (GamePlayScript._instance.currentMode == GamePlayScript.GameMode.MissionMode2)
@@ -132,38 +131,37 @@ public class SpawnHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// R is whichever index SpawnCharacter or SpawnCube picked last.
+    /// spawnPointIndex is whichever index SpawnCharacter or SpawnCube picked last.
     /// </summary>
     public void SpawnChrPointOff()
     {
-        customerSpawnPoints.transform.GetChild(R).gameObject.SetActive(false);
+        customerSpawnPoints.transform.GetChild(spawnPointIndex).gameObject.SetActive(false);
     }
 
     public void SpawnCube()
     {
-        R = Random.Range(0, CustomerReachPoint.transform.childCount);
-        if (GameConstants.currentSpawnPoint == R)
+        spawnPointIndex = Random.Range(0, CustomerReachPoint.transform.childCount);
+        if (GameConstants.currentSpawnPoint == spawnPointIndex)
         {
-            R = Random.Range(0, CustomerReachPoint.transform.childCount);
+            spawnPointIndex = Random.Range(0, CustomerReachPoint.transform.childCount);
         }
-        GameObject obj;
-        obj = (GameObject)Instantiate(spawnCube, CustomerReachPoint.transform.GetChild(R).position,
-            CustomerReachPoint.transform.GetChild(R).rotation);
+        GameObject obj = Instantiate(spawnCube, CustomerReachPoint.transform.GetChild(spawnPointIndex).position,
+            CustomerReachPoint.transform.GetChild(spawnPointIndex).rotation);
         obj.name = "ReachPoint";
-        GameConstants.currentSpawnPoint = R;
+        GameConstants.currentSpawnPoint = spawnPointIndex;
 
-        string missionName;
+        string customerName;
         string placeName;
-        // C comes from the last SpawnCharacter. The first three entries of characters take
-        // femaleNames, the rest maleNames.
-        if (C < 3)
+        // characterIndex comes from the last SpawnCharacter. The first three entries of
+        // characters take femaleNames, the rest maleNames.
+        if (characterIndex < 3)
         {
-            missionName = GameConstants.femaleNames[Random.Range(0, GameConstants.femaleNames.Length)];
+            customerName = GameConstants.femaleNames[Random.Range(0, GameConstants.femaleNames.Length)];
             placeName = GameConstants.placesNames[Random.Range(0, GameConstants.placesNames.Length)];
         }
         else
         {
-            missionName = GameConstants.maleNames[Random.Range(0, GameConstants.maleNames.Length)];
+            customerName = GameConstants.maleNames[Random.Range(0, GameConstants.maleNames.Length)];
             placeName = GameConstants.placesNames[Random.Range(0, GameConstants.placesNames.Length)];
         }
         
@@ -172,7 +170,7 @@ public class SpawnHandler : MonoBehaviour
             // Integer Range: 45 to 80 seconds.
             GamePlayScript._instance.StartTimer(Random.Range(45,81));
         }
-        GamePlayScript._instance.ShowObjectiveScreen("Hey! I am " + missionName+
+        GamePlayScript._instance.ShowObjectiveScreen("Hey! I am " + customerName+
         ".Please Take me to " + placeName+ ". Thanks!");
     }
 }
