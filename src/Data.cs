@@ -9,7 +9,7 @@ public class Data : MonoBehaviour
 {
 	private void Start()
 	{
-		DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public static void CoinsAddition(int coins)

@@ -252,11 +252,11 @@ public class GamePlayScript : MonoBehaviour
         rccButtons.SetActive(false);
     }
 
-    public void AddCoins(int a) {
-        // The stored total grows even when a is negative. Child 1 of Coins shows only the amount
-        // added, not the total.
-        PlayerPrefs.SetInt("Total_Coins", PlayerPrefs.GetInt("Total_Coins", GameConstants._TotalCoins) + a);
-        Coins.transform.GetChild(1).gameObject.GetComponent<Text>().text = a.ToString();
+    public void AddCoins(int coins) {
+        // The stored total grows even when coins is negative. Child 1 of Coins shows only the
+        // amount added, not the total.
+        PlayerPrefs.SetInt("Total_Coins", PlayerPrefs.GetInt("Total_Coins", GameConstants._TotalCoins) + coins);
+        Coins.transform.GetChild(1).gameObject.GetComponent<Text>().text = coins.ToString();
 
         Coins.SetActive(false);
         StartCoroutine(DelayCoins(true));
@@ -281,24 +281,22 @@ public class GamePlayScript : MonoBehaviour
             Coins.transform.GetChild(1).gameObject.SetActive(false);
         }
     }
-    public void AddXP(int a) {
+    public void AddXP(int xp) {
         // If no XP key is stored yet, the coin default is used as the starting XP. For example, a
-        // default of 100 plus a=50 saves 150.
-        PlayerPrefs.SetInt("Total_XP", PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins) + a);
+        // default of 100 plus xp=50 saves 150.
+        PlayerPrefs.SetInt("Total_XP", PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins) + xp);
 
         XP.SetActive(false);
-        XP.transform.GetChild(1).gameObject.GetComponent<Text>().text = "+" + a.ToString();
+        XP.transform.GetChild(1).gameObject.GetComponent<Text>().text = "+" + xp.ToString();
         StartCoroutine(DelayXP(true));
 
     }
-    public void MinusXP(int a) {
+    public void MinusXP(int xp) {
         // XP is taken away only when the stored total covers the amount, so the total never goes
         // negative. Otherwise nothing changes, and the "-" text keeps its last value.
-        if (PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins) >= a) {
-            PlayerPrefs.SetInt("Total_XP", PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins) - a);
-            XP.transform.GetChild(2).gameObject.GetComponent<Text>().text = "-" + a.ToString();
-        } else {
-            PlayerPrefs.GetInt("Total_XP", 0);
+        if (PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins) >= xp) {
+            PlayerPrefs.SetInt("Total_XP", PlayerPrefs.GetInt("Total_XP", GameConstants._TotalCoins) - xp);
+            XP.transform.GetChild(2).gameObject.GetComponent<Text>().text = "-" + xp.ToString();
         }
         XP.SetActive(false);
         StartCoroutine(DelayMinusXP(true));
@@ -331,7 +329,7 @@ public class GamePlayScript : MonoBehaviour
         }
     }
 
-    public void ShowObjectiveScreen(string s) {
+    public void ShowObjectiveScreen(string objective) {
         RCC_CarControllerV3 RCC = GameObject.FindObjectOfType<RCC_CarControllerV3>();
         // Making the car kinematic freezes its physics while the objective is shown.
         // OK_ButtonPressed undoes this, and this overload assumes a car exists.
@@ -339,7 +337,7 @@ public class GamePlayScript : MonoBehaviour
         // StopTimer(true) is used here instead of the default false. Only modes 0 and 3 restart
         // the timer when OK is pressed.
         StopTimer(true);
-        objectiveScreen.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = s;
+        objectiveScreen.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = objective;
         objectiveScreen.SetActive(true);
     }
     public void ShowObjectiveScreen() {

@@ -453,8 +453,7 @@ public class LevelSelectionHandler : MonoBehaviour
     /// </summary>
     public void Init_Mode0Levels()
     {
-        int level = 0;
-        level = PlayerPrefs.GetInt("UnlockedMode0Levels", 1);
+        int level = PlayerPrefs.GetInt("UnlockedMode0Levels", 1);
         for (int i = 0; i < mode0levelbtns.transform.childCount; i++)
         {
             if (i <= level - 1)
@@ -470,8 +469,7 @@ public class LevelSelectionHandler : MonoBehaviour
 
     public void Init_Mode1Levels()
     {
-        int level = 0;
-        level = PlayerPrefs.GetInt("UnlockedMode1Levels", 1);
+        int level = PlayerPrefs.GetInt("UnlockedMode1Levels", 1);
         for (int i = 0; i < mode1levelbtns.transform.childCount; i++)
         {
             if (i <= level - 1)
@@ -487,8 +485,7 @@ public class LevelSelectionHandler : MonoBehaviour
 
     public void Init_Mode2Levels()
     {
-        int level = 0;
-        level = PlayerPrefs.GetInt("UnlockedMode2Levels", 1);
+        int level = PlayerPrefs.GetInt("UnlockedMode2Levels", 1);
         for (int i = 0; i < mode2levelbtns.transform.childCount; i++)
         {
             if (i <= level - 1)
@@ -504,8 +501,7 @@ public class LevelSelectionHandler : MonoBehaviour
 
     public void Init_Mode3Levels()
     {
-        int level = 0;
-        level = PlayerPrefs.GetInt("UnlockedMode3Levels", 1);
+        int level = PlayerPrefs.GetInt("UnlockedMode3Levels", 1);
         for (int i = 0; i < mode3levelbtns.transform.childCount; i++)
         {
             if (i <= level - 1)

@@ -17,11 +17,11 @@ public class Lovin : MonoBehaviour
 
 	private void Start()
 	{
-		DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		AppLovin.SetSdkKey(sdkKey);
 		AppLovin.InitializeSdk();
 		AppLovin.LoadRewardedInterstitial();
-		AppLovin.SetUnityAdListener(base.gameObject.name);
+		AppLovin.SetUnityAdListener(gameObject.name);
 		AppLovin.PreloadInterstitial();
 	}
 
@@ -34,16 +34,12 @@ public class Lovin : MonoBehaviour
 			if (ev.Contains("REWARDAPPROVEDINFO"))
 			{
 				PlayerPrefs.SetString("a", "rewarded ad is called");
-				char[] separator = new char[1]
-				{
-					'|'
-				};
 				// Reward events are split on '|'. Fewer than three fields, or a second field that
 				// is not a number, throws before the reward is granted.
-				string[] array = ev.Split(separator);
-				double num = double.Parse(array[1], CultureInfo.InvariantCulture);
+				string[] fields = ev.Split('|');
+				double amount = double.Parse(fields[1], CultureInfo.InvariantCulture);
 				AudioListener.volume = 1f;
-				string text = array[2];
+				string currency = fields[2];
 				Data.RewardedAdWatched();
 				// Reloads after each granted reward so the next rewarded video is ready.
 				AppLovin.LoadRewardedInterstitial();

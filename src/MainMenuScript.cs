@@ -235,10 +235,10 @@ public class MainMenuScript : MonoBehaviour
 
     }
 
-    public void PlayLevel(int i)
+    public void PlayLevel(int level)
     {
         SoundManager.PlayUISound(buttonClick);
-        PlayerPrefs.SetInt("SelectedLevel", i);
+        PlayerPrefs.SetInt("SelectedLevel", level);
         DPLoadScreen.Instance.LoadLevel("_GamePlay", false, "LoadScreen");
     }
 
@@ -248,8 +248,7 @@ public class MainMenuScript : MonoBehaviour
     /// </summary>
     void InitializeGraphicSettings()
     {
-        int graphicVal = 0;
-        graphicVal = PlayerPrefs.GetInt("GraphicVal", 1);
+        int graphicVal = PlayerPrefs.GetInt("GraphicVal", 1);
         if (graphicVal == 1)
         {
             graphicPannel.transform.GetChild(1).gameObject.GetComponent<Button>().interactable = false;
@@ -273,10 +272,10 @@ public class MainMenuScript : MonoBehaviour
         }
     }
 
-    public void GraphicSettingButton(int a)
+    public void GraphicSettingButton(int graphicVal)
     {
         SoundManager.PlayUISound(buttonClick);
-        PlayerPrefs.SetInt("GraphicVal", a);
+        PlayerPrefs.SetInt("GraphicVal", graphicVal);
         InitializeGraphicSettings();
     }
 
@@ -287,10 +286,8 @@ public class MainMenuScript : MonoBehaviour
     void InitializeSounds()
     {
 
-        int soundVal = 0;
-        int musicVal = 0;
-        soundVal = PlayerPrefs.GetInt("SoundVal", 1);
-        musicVal = PlayerPrefs.GetInt("MusicVal", 1);
+        int soundVal = PlayerPrefs.GetInt("SoundVal", 1);
+        int musicVal = PlayerPrefs.GetInt("MusicVal", 1);
 
         if (soundVal == 1)
         {

@@ -71,11 +71,12 @@ public class StoreHandler : MonoBehaviour
 
 
     /// <summary>
-    /// a is a 1-based button id. GoldInApp gets a-1 and the coin amount. Other values do nothing.
+    /// item is a 1-based button id. GoldInApp gets item-1 and the coin amount. Other values do
+    /// nothing.
     /// </summary>
-    public void InAppItem(int a)
+    public void InAppItem(int item)
     {
-        switch (a)
+        switch (item)
         {
             case 1:
                 Debug.Log("500 Coins");

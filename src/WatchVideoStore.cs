@@ -60,9 +60,9 @@ public class WatchVideoStore : MonoBehaviour
     /// Selects the offer the next completed video counts toward. Values other than 1–5 and 10 keep
     /// the previous selection.
     /// </summary>
-    public void WatchVideoAd(int a)
+    public void WatchVideoAd(int offer)
     {
-        switch (a)
+        switch (offer)
         {
             case 1:
                 GameConstants.watchVideoAdCount = 1;

@@ -52,7 +52,7 @@ namespace SWS
 
 				Rigidbody rb = coll.GetComponent<Rigidbody>();
 				if (rb != null)
-					rb.AddExplosionForce((float)power, explosionPos, radius, 100F);
+					rb.AddExplosionForce(power, explosionPos, radius, 100F);
 			}
 		}
 	}
