@@ -21,7 +21,7 @@ public class AdsIds : MonoBehaviour
     public string adMobBanner, adMobInterstitial;
     public string applovinSdkKey;
     public string unityAdsId;
-    public static string appId, reviewUrl, moreGames;
+    public static string storeUrl, reviewUrl, moreGames;
 
     public PurchaseID_Controller[] purchaseIDController;
 
@@ -79,8 +79,8 @@ public class AdsIds : MonoBehaviour
         AdMob.interstitialID = adMobInterstitial;
         Lovin.sdkKey = applovinSdkKey;
 
-        // Holds a Play Store web URL. reviewUrl uses the market: scheme to open the store app.
-        appId = "https://play.google.com/store/apps/details?id=" + Application.identifier;
+        // storeUrl is a Play Store web URL. reviewUrl uses the market: scheme to open the store app.
+        storeUrl = "https://play.google.com/store/apps/details?id=" + Application.identifier;
         reviewUrl = "market://details?id=" + Application.identifier;
     }
 }

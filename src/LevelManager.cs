@@ -46,13 +46,13 @@ public class LevelManager : MonoBehaviour
                 currentMode = GameMode.MissionMode0;
                 break;
             case 1:
-                currentMode = GameMode.MissionMode1; ;
+                currentMode = GameMode.MissionMode1;
                 break;
             case 2:
-                currentMode = GameMode.MissionMode2; ;
+                currentMode = GameMode.MissionMode2;
                 break;
             case 3:
-                currentMode = GameMode.MissionMode3; ;
+                currentMode = GameMode.MissionMode3;
                 break;
             default:
                 break;
